@@ -1,0 +1,6 @@
+public enum FirstRequest
+{
+    NONE = 0,
+    REVIEW = 1,
+    RESIST = 2,
+}

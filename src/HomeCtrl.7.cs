@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Collections;
+
+public partial class HomeCtrl : MonoBehaviour {
+	IEnumerator ShowRanking(string type) {
+		Coroutine fc = StartCoroutine(Singleton<Communicate>.instance.SetTapCount(type));
+		yield return fc;
+		if (Singleton<Communicate>.instance.GetResult() != 1) {
+			yield break;
+		}
+	}
+}
