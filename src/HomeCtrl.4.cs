@@ -317,8 +317,8 @@ public partial class HomeCtrl : MonoBehaviour {
 		PressTVClose ();
 		Singleton<SoundPlayerSE>.instance.SetSoundSkip (false);
 		Debug.Log ("firstRequest:"+firstRequest);
-		// firstRequest is moved to firstGet and zeroed, so each of these grants happens only once
-		// per value.
+		// firstRequest is moved to firstGet and zeroed, and the grant is saved as gone, so each of
+		// these grants happens only once.
 		if (firstRequest == 1) {
 			Debug.Log ("review");
 			Singleton<SoundPlayerSE>.instance.SetSoundSkip (true);
@@ -328,6 +328,7 @@ public partial class HomeCtrl : MonoBehaviour {
 			firstRequest = 0;
 			objTvCm.SetActive (false);
 			SystemCtrl.instance.AddPt (20000);
+			SystemCtrl.instance.SetGoneReview ();
 			string msg = "おつかいポイントを20000pt入手しました";
 			DialogOkOpen (msg);
 			return;
@@ -340,6 +341,7 @@ public partial class HomeCtrl : MonoBehaviour {
 			firstRequest = 0;
 			objTvCm.SetActive (false);
 			SystemCtrl.instance.SetHaveFurniture (7);
+			SystemCtrl.instance.SetGoneResist ();
 			sortFurniture (false);
 			string msg = "秋のきのこセットを入手しました";
 			DialogOkOpen (msg);

@@ -8,7 +8,7 @@ using MiniJSON;
 /// Keeps progress in memory and writes each change to PlayerPrefs under a fixed key. The
 /// constructor reads every key back, so renaming a key drops the saved value.
 /// </summary>
-public class SystemCtrl
+public class SystemCtrl : Singleton<SystemCtrl>
 {
     private int goneReview = 0;
     private int goneResist = 0;
@@ -571,6 +571,8 @@ public class SystemCtrl
 
         tvTapCount = PlayerPrefs.GetInt("tvTapCount");
         tutorial = PlayerPrefs.GetInt("tutorial");
+        goneReview = PlayerPrefs.GetInt("goneReview");
+        goneResist = PlayerPrefs.GetInt("goneResist");
 
         pressVisitor = PlayerPrefs.GetInt("pressVisitor");
 

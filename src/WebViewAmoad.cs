@@ -17,6 +17,11 @@ public class WebViewAmoad : MonoBehaviour
 
     public void StartWebViewAmoad()
     {
+        webViewObject = new GameObject("WebViewObject").AddComponent<WebViewObject>();
+        m_filePath = System.IO.Path.Combine(Application.persistentDataPath, "amoad.html");
+        PrepareHTML(Screen.width / 2);
+        webViewObject.LoadURL("file://" + m_filePath);
+        webViewObject.SetVisibility(false);
     }
 
     void Update()
@@ -39,10 +44,12 @@ public class WebViewAmoad : MonoBehaviour
 
     public void VisibilityEnable()
     {
+        webViewObject.SetVisibility(true);
     }
 
     public void VisibilityDisable()
     {
+        webViewObject.SetVisibility(false);
     }
 
     void PrepareHTML(int width)
