@@ -199,6 +199,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
         ChangeStand();
         
+        spriteRendererVisitor = GameObject.Find("Customer1").GetComponent<SpriteRenderer>();
         checkVisitorClean();
         
         var o1 = GameObject.Find("Customer1");
