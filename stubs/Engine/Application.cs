@@ -255,7 +255,7 @@ namespace UnityEngine
 
 		public static long GetMonoHeapSize()
 		{
-			return GC.GetGCMemoryInfo().HeapSizeBytes;
+			return Math.Max(GC.GetGCMemoryInfo().HeapSizeBytes, GC.GetTotalMemory(false));
 		}
 
 		public static long GetTotalAllocatedMemory()
@@ -265,7 +265,7 @@ namespace UnityEngine
 
 		public static long GetTotalReservedMemory()
 		{
-			return GC.GetGCMemoryInfo().TotalCommittedBytes;
+			return Math.Max(GC.GetGCMemoryInfo().TotalCommittedBytes, GC.GetTotalAllocatedBytes());
 		}
 	}
 
