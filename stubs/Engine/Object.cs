@@ -22,29 +22,16 @@ namespace UnityEngine
 			return (object)o != null && !o.destroyed;
 		}
 
+		// The scripts instantiate GameObjects only (prefabs).
 		public static Object Instantiate(Object original)
 		{
-			GameObject go = original as GameObject;
-			if (go != null)
-				return CloneTree(go);
-			Component c = original as Component;
-			if (c != null)
-			{
-				Dictionary<Object, Object> map;
-				CloneTree(c.gameObject, out map);
-				return map[c];
-			}
-			Object copy = (Object)original.MemberwiseClone();
-			copy.name = original.name + "(Clone)";
-			return copy;
+			return CloneTree((GameObject)original);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = Instantiate(original);
-			GameObject go = copy as GameObject ?? (copy is Component ? ((Component)copy).gameObject : null);
-			if (go != null)
-				go.transform.localPosition = position;
+			GameObject copy = CloneTree((GameObject)original);
+			copy.transform.localPosition = position;
 			return copy;
 		}
 
@@ -68,13 +55,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src)
 		{
-			Dictionary<Object, Object> map;
-			return CloneTree(src, out map);
-		}
-
-		static GameObject CloneTree(GameObject src, out Dictionary<Object, Object> map)
-		{
-			map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CloneNode(src, null, map);
 			root.name = src.name + "(Clone)";
 			foreach (Object o in map.Values)
