@@ -58,6 +58,12 @@ public sealed class Game : IDisposable
 			Program.Do(line);
 	}
 
+	// No script threw: the engine prints each exception as an "[error]" line and goes on.
+	public void NoError()
+	{
+		Assert.DoesNotContain("[error]", Log);
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		GameObject go = GameObject.Find(name);

@@ -32,7 +32,7 @@ public class HomeRulesTests
 			game.Do("send HomeCtrl PressGiftGet");
 			Assert.Equal(460, Singleton<SystemCtrl>.instance.GetPt());
 			Assert.Equal(3f, home.getGiftCountFactor(14));
-			HomeTests.NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -57,7 +57,7 @@ public class HomeRulesTests
 
 			Assert.Equal("ご近所のおばあさんから\n40ptをもらいました。", Visit(game, 0));
 			Assert.Equal(80, sys.GetPt());
-			HomeTests.NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -97,7 +97,7 @@ public class HomeRulesTests
 			Assert.Null(GameObject.Find("Panel_Dialog_YesNo"));
 			Assert.Null(GameObject.Find("Panel_Dialog_Ok"));
 			Assert.Equal(100, sys.GetPt());
-			HomeTests.NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -121,7 +121,7 @@ public class HomeRulesTests
 			game.Do("wait 2");
 			Assert.Equal(1, sys.GetGiftCount());
 			Assert.Equal(7, sys.GetVisiter());
-			HomeTests.NoError(game);
+			game.NoError();
 		}
 	}
 

@@ -34,7 +34,7 @@ public class HomeTests
 			Assert.Equal(0, Game.Find<HomeCtrl>("HomeCtrl").GetTutorial());
 			Assert.Null(GameObject.Find("Live2D_Canvas_Stand_Ai"));
 			Assert.Equal(100, Singleton<SystemCtrl>.instance.GetPt());
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -59,7 +59,7 @@ public class HomeTests
 			Assert.Equal(full ? 19 : 29, sys.GetCatStamina());
 			Assert.Equal(full ? 500 : 1000, sys.GetPt());
 			Assert.Equal((full ? "アリア社長は満腹になりました。" : "アリア社長は超満腹になりました。") + "\nお礼に" + sys.GetPt() + "ptをもらいました。", Game.Find<UILabel>("LabelMsgForDialog").text);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -86,7 +86,7 @@ public class HomeTests
 			game.Do("send HomeCtrl PressTVYes", "wait 1");
 			Assert.Contains("[movie] " + Path.Combine(game.DataPath, "waterfall-free-video2.mp4"), game.Log);
 			Assert.Null(GameObject.Find("Panel_Dialog_TV"));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -126,7 +126,7 @@ public class HomeTests
 			}
 			Assert.Equal(0, Singleton<SystemCtrl>.instance.GetStartupCount() % 5);
 			Assert.Equal(pt + 20000, Singleton<SystemCtrl>.instance.GetPt());
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -146,7 +146,7 @@ public class HomeTests
 			Assert.Null(GameObject.Find("Dust1"));
 			Assert.NotNull(GameObject.Find("Live2D_Canvas_Cat"));
 			Assert.Equal(0f, Game.Find<UISprite>("SpriteCleanAi").alpha);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -172,7 +172,7 @@ public class HomeTests
 			Assert.Equal(40, sys.GetPt());
 			Assert.Equal(1, sys.GetPressVisitor());
 			Assert.Contains("[live2d] motion Live2D_Canvas_Stand tap_body", game.Log);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -198,7 +198,7 @@ public class HomeTests
 			Assert.Equal("140pt\n受け取りました", Game.Find<UILabel>("LabelMsgForDialog").text);
 			Assert.Null(GameObject.Find("Panel_Gift"));
 			Assert.Null(GameObject.Find("Telephone_Mark"));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -220,7 +220,7 @@ public class HomeTests
 			Assert.Null(GameObject.Find("Panel_Menu"));
 			Assert.Null(GameObject.Find("Black"));
 			Assert.Equal("MENU", Game.Find<UILabel>("LabelMenu").text);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -245,7 +245,7 @@ public class HomeTests
 
 			game.Do("send HomeCtrl PressCloseScrollView");
 			Assert.Null(GameObject.Find("Panel_ScrollView"));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -280,7 +280,7 @@ public class HomeTests
 			Assert.Equal(1, sys.GetHaveVisitItem(1));
 			Assert.Equal("visititem01", GameObject.Find("Lure").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Equal("visititem01", Game.Find<UISprite>("CategorySupplyImage").spriteName);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -301,7 +301,7 @@ public class HomeTests
 			Assert.Equal("live2d/akari/akari.model.json", stand.path);
 			Assert.Equal(0, Singleton<SystemCtrl>.instance.GetStand());
 			Assert.Contains("[live2d] load live2d/akari/akari.model.json", game.Log.Substring(mark));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -326,7 +326,7 @@ public class HomeTests
 			game.Do("wait 1", "tap Judge_Floor");
 			Assert.Equal(-1, Game.Find<HomeCtrl>("HomeCtrl").GetDrawStillID());
 			Assert.DoesNotContain(Player.GuiDrawn, l => l.StartsWith("DrawTexture"));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -338,7 +338,7 @@ public class HomeTests
 			Home(game);
 			game.Do("send HomeCtrl PressMenu", "send HomeCtrl PressAdvice");
 			Assert.Contains("[ad] adg interstitial", game.Log);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -378,7 +378,7 @@ public class HomeTests
 			Assert.NotNull(GameObject.Find("Panel_Config"));
 			game.Do("send HomeCtrl PressConfigClose");
 			Assert.Null(GameObject.Find("Panel_Config"));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -424,10 +424,5 @@ public class HomeTests
 			Program.Do("send HomeCtrl PressDialogBasic");
 			Player.Run(0.2f);
 		}
-	}
-
-	internal static void NoError(Game game)
-	{
-		Assert.DoesNotContain("[error]", game.Log);
 	}
 }

@@ -39,7 +39,7 @@ public class LaunchTests
 			Assert.Contains("initNcmb:1", third);
 			Assert.DoesNotContain("NCMB Process.", third);
 			Assert.Equal(guid, Singleton<SystemCtrl>.instance.GetGuid());
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -54,7 +54,7 @@ public class LaunchTests
 			new NCMBQuery<NCMBObject>("TestClass").WhereEqualTo("message", "Hello, NCMB!").FindAsync((list, e) => found = list);
 			Assert.Single(found);
 			Assert.DoesNotContain("message : ", game.Log);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -77,7 +77,7 @@ public class LaunchTests
 			Assert.Null(GameObject.Find("Panel_Dialog_Ok"));
 			Assert.Equal("Home", Player.SceneName);
 			Assert.Contains("[movie] " + Path.Combine(game.DataPath, "waterfall-free-video2.mp4") + " (exists)", game.Log);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -98,7 +98,7 @@ public class LaunchTests
 			for (int i = 0; i < 120 && ticker.text == "ARIAカンパニーへようこそ！"; i++)
 				game.Do("wait 1");
 			Assert.Contains(ticker.text, announce);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -120,7 +120,7 @@ public class LaunchTests
 			game.Do("send HomeCtrl PressMenu");
 			Assert.Contains("[webview] visible False", game.Log.Substring(mark));
 			Assert.Null(GameObject.Find("Panel_Menu"));
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -135,7 +135,7 @@ public class LaunchTests
 			Assert.Contains("[ad] imobile show YOUR_SPOT_ID", game.Log);
 			Assert.Contains("imobileSdkAdsSpotDidShow:YOUR_SPOT_ID", game.Log);
 			Assert.Contains("imobileSdkAdsSpotDidClose:YOUR_SPOT_ID", game.Log);
-			NoError(game);
+			game.NoError();
 		}
 	}
 
@@ -159,7 +159,7 @@ public class LaunchTests
 				Assert.Contains(Player.GuiDrawn, d => d.StartsWith("DrawTexture") && d.EndsWith(" 1x1"));
 				Assert.NotNull(GameObject.Find("WebviewSample"));
 				Assert.NotNull(GameObject.Find("ControlMovie"));
-				NoError(game);
+				game.NoError();
 			}
 			finally
 			{
@@ -185,12 +185,7 @@ public class LaunchTests
 			Assert.Equal(1, Singleton<SystemCtrl>.instance.GetHaveFurniture(5));
 			Assert.Equal("Furniture_05", GameObject.Find("Furniture_Table").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Null(GameObject.Find("Live2D_Canvas_Stand_Ai"));
-			NoError(game);
+			game.NoError();
 		}
-	}
-
-	static void NoError(Game game)
-	{
-		Assert.DoesNotContain("[error]", game.Log);
 	}
 }
