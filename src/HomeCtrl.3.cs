@@ -901,6 +901,10 @@ public partial class HomeCtrl : MonoBehaviour
 		{
 			www = new WWW("http://game-support.example/count.php?twitter=1");
 		}
+		else if (type == "movie")
+		{
+			www = new WWW("http://game-support.example/count.php?movie=1");
+		}
 		else
 		{
 			www = new WWW("http://game-support.example/count.php?review=1");

@@ -676,8 +676,8 @@ public class SystemCtrl : Singleton<SystemCtrl>
             this.cleanTime = DateTime.FromBinary(Convert.ToInt64(cleanTime_str)); 
         }
         else {
-            // This default is not saved until SetCleanTime runs.
-            this.cleanTime = DateTime.Now;
+            // On first run the room counts as cleaned now.
+            this.SetCleanTime();
         }
 
         this.initNcmb = PlayerPrefs.GetInt("initNcmb");

@@ -107,7 +107,7 @@ public class HomeRulesTests
 	{
 		using (Game game = new Game())
 		{
-			HomeTests.Home(game, s => PlayerPrefs.SetString("cleanTime", DateTime.Now.AddHours(-8).ToBinary().ToString()));
+			HomeTests.Home(game, HomeTests.DirtyRoom);
 			SystemCtrl sys = Singleton<SystemCtrl>.instance;
 			Assert.NotNull(GameObject.Find("Dust1"));
 			Arrive(sys);

@@ -85,6 +85,8 @@ public class HomeTests
 			Assert.Equal("テレビがはじまりそうです。", Game.Find<UILabel>("MsgHead_Dialog_TV").text);
 			game.Do("send HomeCtrl PressTVYes", "wait 1");
 			Assert.Contains("[movie] " + Path.Combine(game.DataPath, "waterfall-free-video2.mp4"), game.Log);
+			Assert.Contains("GET /count.php?movie=1", game.Log);
+			Assert.DoesNotContain("count.php?review=1", game.Log);
 			Assert.Null(GameObject.Find("Panel_Dialog_TV"));
 			game.NoError();
 		}
@@ -135,7 +137,7 @@ public class HomeTests
 	{
 		using (Game game = new Game())
 		{
-			Home(game, s => PlayerPrefs.SetString("cleanTime", DateTime.Now.AddHours(-8).ToBinary().ToString()));
+			Home(game, DirtyRoom);
 			Assert.NotNull(GameObject.Find("Dust1"));
 			game.Do("tap Dust2");
 			Assert.Matches(@"\[sound\] oneshot cl03_se0(6|7)", game.Log);
@@ -393,6 +395,14 @@ public class HomeTests
 		if (arrange != null)
 			arrange(sys);
 		game.Launch("Home");
+	}
+
+	// The cleaning time the first launch saved, moved back 8 h: the dust is due.
+	internal static void DirtyRoom(SystemCtrl sys)
+	{
+		string saved = PlayerPrefs.GetString("cleanTime");
+		Assert.NotEqual("", saved);
+		PlayerPrefs.SetString("cleanTime", DateTime.FromBinary(Convert.ToInt64(saved)).AddHours(-8).ToBinary().ToString());
 	}
 
 	// The list entry number of the scroll view item whose name label reads text.
