@@ -42,7 +42,9 @@ public static class Program
 	static void Command(string[] a)
 	{
 		string rest = string.Join(" ", a.Skip(1));
-		GameObject go = a.Length > 1 ? GameObject.Find(a[0] == "send" ? a[1] : rest) : null;
+		if (a[0] == "tap" || a[0] == "click" || a[0] == "send" || a[0] == "drag")
+			Player.RunStarts();	// as in Unity, input reaches a scene only after its objects' Start has run
+		GameObject go = a.Length > 1 ? GameObject.Find(a[0] == "send" || a[0] == "drag" ? a[1] : rest) : null;
 		switch (a[0])
 		{
 			case "wait":
@@ -62,6 +64,7 @@ public static class Program
 			case "tap":
 			case "click":
 			case "send":
+			case "drag":
 				if (go == null)
 				{
 					Console.WriteLine("no active object " + (a.Length > 1 ? a[1] : "(none)"));
@@ -95,6 +98,18 @@ public static class Program
 			{
 				UIButton.current = null;
 			}
+			Frames(1);
+		}
+		else if (a[0] == "drag")
+		{
+			// A swipe on a scroll view moves its content by the swiped distance.
+			float dx;
+			if (a.Length != 3 || go.GetComponent<UIScrollView>() == null || !float.TryParse(a[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
+			{
+				Console.WriteLine("drag SCROLLVIEW DX");
+				return;
+			}
+			go.transform.localPosition += new Vector3(dx, 0f, 0f);
 			Frames(1);
 		}
 		else if (a.Length < 3)

@@ -127,10 +127,12 @@ public static class Scenes
 		Objs(gift, false, "Button_GiftGet Arrow_U Arrow_D");
 
 		GameObject manual = Obj("Panel_Manual", ui, false);
-		Objs(Obj("ScrollView_Manual", manual, true), false, "Manual2_L Manual3_L Manual3_R Manual4_L");
+		Objs(Obj("ScrollView_Manual", manual, true, typeof(UIScrollView)), false, "Manual2_L Manual3_L Manual3_R Manual4_L");
 		for (int i = 0; i < 7; i++)
 			Obj("ManualPage" + i, manual, true, typeof(UISprite));
-		Obj("ManualOption_Msg", Obj("Panel_ManualOption", ui, false), true, typeof(UILabel));
+		// The first page's text is the label's own in the scene (HomeCtrl writes it only when paging back to it).
+		Obj("ManualOption_Msg", Obj("Panel_ManualOption", ui, false), true, typeof(UILabel)).GetComponent<UILabel>().text =
+			"ARIAカンパニーへようこそ。\n" + "お部屋をきれいにかざってお客さんをもてなしましょう。\n" + "（絵の部分を左にスワイプすると進めます）";
 
 		// What SystemCtrl.SetDialog / SetError look for.
 		Obj("DialogLabel", Obj("Dialog", ui, false), true, typeof(UILabel));

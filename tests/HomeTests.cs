@@ -363,17 +363,18 @@ public class HomeTests
 			game.Do("send HomeCtrl PressManual");
 			Assert.Null(GameObject.Find("Panel_Config"));
 			Assert.NotNull(GameObject.Find("Panel_Manual"));
-			Transform pages = GameObject.Find("ScrollView_Manual").transform;
-			pages.localPosition = new Vector3(-842 * 2, 0, 0);
-			game.Do("wait 0.1");
+			Assert.StartsWith("ARIAカンパニーへようこそ。", Game.Find<UILabel>("ManualOption_Msg").text);
+			game.Do("drag ScrollView_Manual -1684");
 			Assert.StartsWith("おつかいで揃えた家具", Game.Find<UILabel>("ManualOption_Msg").text);
 			Assert.Equal("page_enable", Game.Find<UISprite>("ManualPage2").spriteName);
 			Assert.NotNull(GameObject.Find("Manual2_L"));
-			pages.localPosition = new Vector3(-842 * 6, 0, 0);
-			game.Do("wait 0.1");
+			game.Do("drag ScrollView_Manual -3368");
 			Assert.Equal("この説明はメニューのその他からいつでも見ることができます。", Game.Find<UILabel>("ManualOption_Msg").text);
 			Assert.Null(GameObject.Find("Manual2_L"));
 			Assert.Equal("page_disable", Game.Find<UISprite>("ManualPage2").spriteName);
+			game.Do("drag ScrollView_Manual 5052");
+			Assert.StartsWith("ARIAカンパニーへようこそ。", Game.Find<UILabel>("ManualOption_Msg").text);
+			Assert.Equal("page_enable", Game.Find<UISprite>("ManualPage0").spriteName);
 
 			game.Do("send HomeCtrl PressManualClose");
 			Assert.Null(GameObject.Find("Panel_Manual"));

@@ -81,6 +81,19 @@ public class LaunchTests
 		}
 	}
 
+	// A press typed right after a load reaches the scene only after its objects' Start has run.
+	[Fact]
+	public void StartPressedRightAfterLoadingTitleReachesHome()
+	{
+		using (Game game = new Game())
+		{
+			game.Launch();
+			game.Do("load Title", "send SceneMove PressStart", "wait 5");
+			Assert.Equal("Home", Player.SceneName);
+			game.NoError();
+		}
+	}
+
 	[Fact]
 	public void HomeStartCallsTheServerAndShowsAnnounceAndBanner()
 	{

@@ -83,13 +83,7 @@ namespace UnityEngine
 
 			while (posted.Count > 0)
 				posted.Dequeue()();
-			foreach (MonoBehaviour b in Behaviours())
-			{
-				if (b.started || !Live(b))
-					continue;
-				b.started = true;
-				Send(b, 0);
-			}
+			RunStarts();
 			foreach (MonoBehaviour b in Behaviours())
 				if (b.started && Live(b))
 					Send(b, 1);
@@ -124,6 +118,18 @@ namespace UnityEngine
 				string level = pendingLevel;
 				pendingLevel = null;
 				Load(level);
+			}
+		}
+
+		// Start on each live behaviour that has not had it yet: each frame, and before the host passes a press on.
+		public static void RunStarts()
+		{
+			foreach (MonoBehaviour b in Behaviours())
+			{
+				if (b.started || !Live(b))
+					continue;
+				b.started = true;
+				Send(b, 0);
 			}
 		}
 
