@@ -27,7 +27,8 @@ public class DownLoad : MonoBehaviour {
 		if (!String.IsNullOrEmpty (www.error)) {
 			print (www.error);
 		} else {
-			File.WriteAllBytes (Application.streamingAssetsPath + "/" + System.IO.Path.GetFileName (www.url), www.bytes);
+			File.WriteAllBytes (Application.persistentDataPath + "/" + System.IO.Path.GetFileName (www.url), www.bytes);
 		}
+		www.Dispose ();
 	}
 }

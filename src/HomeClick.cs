@@ -27,15 +27,14 @@ public class HomeClick : MonoBehaviour {
 		//タッチ感知
 		if(Input.GetMouseButtonDown(0))
 		{
-			// A tap during the wait does not close the still; it falls through to the checks
-			// below.
+			// A tap during the wait neither closes the still nor reaches the checks below.
 			if(homeCtrl.GetDrawStillID() >= 0 && waitStillDraw <= 0.0f)
 			{
 				homeCtrl.SetDrawStillID(-1);
 				Singleton<SystemCtrl>.instance.adDraw(true);
 				return;
 			}
-			else if(homeCtrl.GetTutorial() >= 1)
+			else if(homeCtrl.GetDrawStillID() >= 0 || homeCtrl.GetTutorial() >= 1)
 			{
 				return;
 			}

@@ -86,7 +86,6 @@ public partial class HomeCtrl : MonoBehaviour
                 bool changedFlag = false;
                 for(int k=0; k<(totalPoint[i] - 1); k++)
                 {
-                    if(k == 0) { continue; }
                     switch(i)
                     {
                         case 0:
@@ -169,7 +168,7 @@ public partial class HomeCtrl : MonoBehaviour
 
             if(visitor[visiter].stillID[i] >= 51) { continue; }
             if(Singleton<SystemCtrl>.instance.GetHaveStill(visitor[visiter].stillID[i]) >= 1) { continue; }
-            if(Singleton<SystemCtrl>.instance.GetGiftRecordTotal(visiter) >= (visitor[visiter].stillCondition[i]-1))
+            if(Singleton<SystemCtrl>.instance.GetGiftRecordTotal(visiter) >= visitor[visiter].stillCondition[i])
             {
                 return visitor[visiter].stillID[i];
             }

@@ -11,6 +11,6 @@ public class MoviePlay : MonoBehaviour
 	}
 	
 	public void pressPlayMovie(){
-		Handheld.PlayFullScreenMovie("waterfall-free-video2.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput);
+		Handheld.PlayFullScreenMovie(Application.persistentDataPath + "/waterfall-free-video2.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput);
 	}
 }

@@ -79,6 +79,7 @@ public class SoundPlayerBgm {
 		// サウンドの種類を設定
 		audioSrc.loop = true;
 		audioSrc.clip = audioClp.clip;
+		this.audioClp = audioClp.clip;
 		audioSrc.Play();
 		
 		return true;
@@ -100,6 +101,7 @@ public class SoundPlayerBgm {
 		checkInit();
 
 		audioSource.PlayOneShot(audioClp.clip);
+		this.audioClp = audioClp.clip;
 
 		return true;
 	}

@@ -80,6 +80,7 @@ public class SoundPlayerSE {
 		// サウンドの種類を設定
 		audioSrc.loop = true;
 		audioSrc.clip = audioClp.clip;
+		this.audioClp = audioClp.clip;
 		audioSrc.Play();
 		
 		return true;
@@ -107,6 +108,7 @@ public class SoundPlayerSE {
 		checkInit();
 		
 		audioSource.PlayOneShot(audioClp.clip);
+		this.audioClp = audioClp.clip;
 		
 		return true;
 	}

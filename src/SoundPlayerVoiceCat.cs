@@ -100,6 +100,7 @@ public class SoundPlayerVoiceCat
 
 		audioSrc.loop = true;
 		audioSrc.clip = info.clip;
+		this.audioClp = info.clip;
 		audioSrc.Play ();
 
 		return true;
@@ -123,6 +124,7 @@ public class SoundPlayerVoiceCat
 
 		audioSrc.loop = false;
 		audioSrc.clip = info.clip;
+		this.audioClp = info.clip;
 		audioSrc.Play ();
 
 		return true;

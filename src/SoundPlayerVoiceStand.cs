@@ -109,6 +109,7 @@ public class SoundPlayerVoiceStand
 
 		audioSrc.loop = true;
 		audioSrc.clip = info.clip;
+		this.audioClp = info.clip;
 		audioSrc.Play ();
 
 		return true;
@@ -161,6 +162,7 @@ public class SoundPlayerVoiceStand
 
 		audioSrc.loop = false;
 		audioSrc.clip = info.clip;
+		this.audioClp = info.clip;
 		audioSrc.Play ();
 
 		return true;

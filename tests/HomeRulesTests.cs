@@ -36,7 +36,7 @@ public class HomeRulesTests
 		}
 	}
 
-	// Visitor 7 gives still 5 once its gift total reaches 2 (condition 3 less one) and still 6 at 7 (8 less one), else points.
+	// Visitor 7 gives still 5 once its gift total reaches its condition 3 and still 6 at 8, else points.
 	[Fact]
 	public void VisitorGivesAStillWhenItsGiftCountConditionIsMet()
 	{
@@ -46,17 +46,19 @@ public class HomeRulesTests
 			SystemCtrl sys = Singleton<SystemCtrl>.instance;
 			Assert.Equal("ご近所のおばあさんから\n40ptをもらいました。", Visit(game, 0));
 			Assert.Equal(0, sys.GetHaveStill(5));
+			Assert.Equal("ご近所のおばあさんから\n40ptをもらいました。", Visit(game, 1));
+			Assert.Equal(0, sys.GetHaveStill(5));
 
 			Assert.Equal("アルバムに写真が追加されました。", Visit(game, 1));
 			Assert.Equal(1, sys.GetHaveStill(5));
 			Assert.Equal(0, sys.GetHaveStill(6));
-			Assert.Equal(40, sys.GetPt());
+			Assert.Equal(80, sys.GetPt());
 
 			Assert.Equal("アルバムに写真が追加されました。", Visit(game, 5));
 			Assert.Equal(1, sys.GetHaveStill(6));
 
 			Assert.Equal("ご近所のおばあさんから\n40ptをもらいました。", Visit(game, 0));
-			Assert.Equal(80, sys.GetPt());
+			Assert.Equal(120, sys.GetPt());
 			game.NoError();
 		}
 	}

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,8 @@ public class HomeTests
 			game.Do("tap Judge_Cat");
 			AudioClip voice = GameObject.Find("SoundPlayerVoiceCat").GetComponent<AudioSource>().clip;
 			Assert.Contains(voice, new[] { "08", "09", "10", "11" }.Select(n => Resources.Load("cl03_voice" + n)));
+			Assert.Equal(voice.name, Singleton<SoundPlayerVoiceCat>.instance.GetSoundName());
+			Assert.Equal(GameObject.Find("SoundPlayerBgm").GetComponent<AudioSource>().clip.name, Singleton<SoundPlayerBgm>.instance.GetSoundName());
 			Assert.Contains("[live2d] motion Live2D_Canvas_Cat null ", game.Log);
 			Assert.Null(GameObject.Find("Panel_Dialog_YesNo"));
 
@@ -213,6 +216,7 @@ public class HomeTests
 			game.Do("send HomeCtrl PressMenu");
 			Assert.NotNull(GameObject.Find("Panel_Menu"));
 			Assert.Equal("BACK", Game.Find<UILabel>("LabelMenu").text);
+			Assert.Equal("cl03_se03", Singleton<SoundPlayerSE>.instance.GetSoundName());
 			Assert.Equal(new[] { "おつかい", "模様替え", "交代", "アルバム", "おすすめ", "その他" }, Enumerable.Range(0, 6).Select(i => Game.Find<UILabel>("LabelButton" + i).text));
 			Assert.Contains("[webview] visible True", game.Log);
 			game.Do("tap Judge_Cat");
@@ -282,6 +286,13 @@ public class HomeTests
 			Assert.Equal(1, sys.GetHaveVisitItem(1));
 			Assert.Equal("visititem01", GameObject.Find("Lure").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Equal("visititem01", Game.Find<UISprite>("CategorySupplyImage").spriteName);
+
+			// Lists follow the sort numbers, the first owned piece's too.
+			HomeCtrl home = Game.Find<HomeCtrl>("HomeCtrl");
+			((Furniture[])typeof(HomeCtrl).GetField("furniture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(home))[1].sortNo = 3;
+			home.sortFurniture(false);
+			game.Do("send HomeCtrl PressMenu", "send HomeCtrl PressMakeover");
+			Assert.Equal(new[] { "ガラスのテーブル", "木のテーブル" }, Names());
 			game.NoError();
 		}
 	}
@@ -319,7 +330,7 @@ public class HomeTests
 			Assert.Equal("still_icon_disable", Game.Find<UISprite>("itemAlbum_6").spriteName);
 			Assert.Equal("NEW!", Game.Find<UILabel>("itemNew5").text);
 			game.Do("click itemAlbum_5", "wait 0.5");
-			Assert.Contains("GET /cdn//still_005.png -> 200", game.Log);
+			Assert.Contains("GET /cdn/still_005.png -> 200", game.Log);
 			Assert.True(File.Exists(Path.Combine(game.DataPath, "still_005.png")));
 			Assert.Equal(5, Game.Find<HomeCtrl>("HomeCtrl").GetDrawStillID());
 			Assert.Contains(Player.GuiDrawn, l => l.StartsWith("DrawTexture"));

@@ -162,9 +162,10 @@ public class LaunchTests
 			try
 			{
 				game.Launch("Sample");
-				Assert.True(File.Exists(Path.Combine(assets, "waterfall-free-video2.mp4")));
+				Assert.True(File.Exists(Path.Combine(game.DataPath, "waterfall-free-video2.mp4")));
+				Assert.False(File.Exists(Path.Combine(assets, "waterfall-free-video2.mp4")));
 				game.Do("send MoviePlay pressPlayMovie", "send UnityAdsScript PressUnityAds");
-				Assert.Contains("[movie] waterfall-free-video2.mp4 (exists)", game.Log);
+				Assert.Contains("[movie] " + Path.Combine(game.DataPath, "waterfall-free-video2.mp4") + " (exists)", game.Log);
 				Assert.Contains("[ad] unity rewardedVideoZone", game.Log);
 				Assert.Contains("The ad was successfully shown.", game.Log);
 				Assert.Contains(Player.GuiDrawn, d => d.StartsWith("DrawTexture") && d.EndsWith(" 640x1136"));

@@ -101,6 +101,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Lets go of the downloaded body, as the engine frees its native buffers.
+		public void Dispose()
+		{
+			body = new byte[0];
+		}
+
 		public static string EscapeURL(string s)
 		{
 			return Uri.EscapeDataString(s);
