@@ -882,7 +882,7 @@ public partial class HomeCtrl : MonoBehaviour
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
 		StartCoroutine(SetTapCount("review"));
-		Application.OpenURL("https://play.google.com/store/apps/details?id=jp.example.ariatheavvenire&amp;hl=ja");
+		Application.OpenURL("https://play.google.com/store/apps/details?id=jp.example.ariatheavvenire&hl=ja");
 	}
 
 	public IEnumerator SetTapCount(string type)
@@ -910,6 +910,7 @@ public partial class HomeCtrl : MonoBehaviour
 			www = new WWW("http://game-support.example/count.php?review=1");
 		}
 		yield return www;
+		www.Dispose();
 	}
 
 	public void PressSupport()

@@ -434,7 +434,7 @@ public partial class HomeCtrl : MonoBehaviour {
 			path = "/still_" + id + ".png";
 		}
 		pathPrefix = Application.persistentDataPath + path;
-		string url = "http://203.0.113.1/cdn/" + path;
+		string url = "http://203.0.113.1/cdn" + path;
 		GameObject objLoadingCtrl = GameObject.Find ("LoadingCtrl");
 		LoadingCtrl loadingCtrl = objLoadingCtrl.GetComponent<LoadingCtrl> ();
 		// A positive value stored under the URL key marks the still as already on disk. A missing

@@ -34,7 +34,7 @@ public partial class HomeCtrl : MonoBehaviour {
 			// その他
 			else if (go.name == "SpriteCleanAi")            { uiSpriteCleanAi = go.GetComponent<UISprite>(); }
             else if (go.name == "SpriteCleanAkari")         { uiSpriteCleanAkari = go.GetComponent<UISprite>(); }
-            else if (go.name == "SpriteVisitor")            { objSpriteVisitor = go; }
+            else if (go.name == "SpriteVisitor")            { objSpriteVisitor = go; uiSpriteVisitor = go.GetComponent<UISprite>(); }
             else if (go.name == "SpriteStandVisitResponse") { uiSpriteStandVisitResponse = go.GetComponent<UISprite>(); }
             else if (go.name == "SpriteFurnitureTable")     { uiSpriteFurnitureTable = go.GetComponent<UISprite>(); }
             else if (go.name == "SpriteFurnitureObje")      { uiSpriteFurnitureObje = go.GetComponent<UISprite>(); }

@@ -794,7 +794,7 @@ public partial class HomeCtrl : MonoBehaviour
 		}
 		
 		// 文字が一定数入った場合、小さくして置く
-		if (msg.Length > 51)
+		if (this.strTalkMsg.Length > 51)
 		{
 			this.uiLabelTalkMsg.fontSize = 30;
 		}

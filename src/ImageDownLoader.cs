@@ -44,6 +44,7 @@ public class ImageDownLoader : MonoBehaviour
 			UITexture uiTexture = GetComponent<UITexture>();
 			uiTexture.mainTexture = www.textureNonReadable;
 		}
+		www.Dispose();
 		finishSetImage = true;
 	}
 }

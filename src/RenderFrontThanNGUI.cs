@@ -15,6 +15,7 @@ public class RenderFrontThanNGUI : MonoBehaviour
 		//子オブジェクトのマテリアルを設定する
 		Transform objParent = this.transform;
 		for (int i = 0; i < objParent.childCount; i++) {
+			if(objParent.GetChild(i).gameObject.GetComponent<Renderer>() == null) continue;
 			objParent.GetChild(i).gameObject.GetComponent<Renderer>().material.renderQueue = rQueue;
 		}
 

@@ -150,7 +150,7 @@ public class TitleCtrl : MonoBehaviour
 
             path = Application.persistentDataPath + file;
 
-            url = "http://203.0.113.10/cdn/" + file;
+            url = "http://203.0.113.10/cdn" + file;
             var getContents =
                                 base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
             yield return getContents;

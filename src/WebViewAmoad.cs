@@ -61,7 +61,7 @@ public class WebViewAmoad : MonoBehaviour
             "<body style='margin:0px; padding: 0px; background-color:transparent'>\n" +
             "<script type='text/amoad-template' class='amoad_template' data-sid='YOUR_AMOAD_SID'>\n" +
             "<div class='amoyanayan1_wrap'>\n" +
-            "<a target='_blank' href='unity:${NATIVE_LINK}' onclick='if (/Safari/.test(navigator.userAgent)) { window.open('${NATIVE_LINK}'); return false; }' class='amoyanyan1_link'>\n" +
+            "<a target='_blank' href='unity:${NATIVE_LINK}' onclick='if (/Safari/.test(navigator.userAgent)) { window.open(\"${NATIVE_LINK}\"); return false; }' class='amoyanyan1_link'>\n" +
             "<div class='amoyanyan1_cont'>\n" +
             "<img src='${NATIVE_IMAGE_URL}' class='amoyanyan1_img'>\n" +
             "<div class='amoyanyan1_text'><div>${NATIVE_TITLE_SHORT}</div></div>\n" +
@@ -82,7 +82,7 @@ public class WebViewAmoad : MonoBehaviour
             "\t\t}\n" +
             "\t\t.amoyanyan1_cont {\n" +
             "\t\tdisplay:block;\n" +
-            "\t\tposition:relative\n" +
+            "\t\tposition:relative;\n" +
             "\t\twidth:" + width + "px;\n" +
             "\t\theight:" + (width * 70 / 104) + "px;\n" +
             "\t\tpadding:2px 2px 0;\n" +
