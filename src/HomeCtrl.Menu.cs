@@ -326,8 +326,8 @@ public partial class HomeCtrl : MonoBehaviour
 		{
 			Debug.Log("objStand enable");
 		}
-		LAppModelProxy sp = obj.GetComponent<LAppModelProxy>();
-		if (sp != null)
+		LAppModelProxy modelProxy = obj.GetComponent<LAppModelProxy>();
+		if (modelProxy != null)
 		{
 			Debug.Log("lAppModelProxy enable");
 		}
@@ -335,10 +335,10 @@ public partial class HomeCtrl : MonoBehaviour
 		switch (nStand)
 		{
 		default:
-			sp.path = "live2d/akari/akari.model.json";
+			modelProxy.path = "live2d/akari/akari.model.json";
 			break;
 		case 1:
-			sp.path = "live2d/ai_R/ai_R.model.json";
+			modelProxy.path = "live2d/ai_R/ai_R.model.json";
 			break;
 		}
 		LAppLive2DManager.Instance.UpdateModel();

@@ -8,8 +8,8 @@ using System;
 public partial class HomeCtrl : MonoBehaviour {
 
 	IEnumerator responseVisitor(){
-		int ai1 = SystemCtrl.instance.GetStand ();
-		if(ai1 == 1){
+		int nStand = SystemCtrl.instance.GetStand ();
+		if(nStand == 1){
 			LAppLive2DManager.Instance.SetMotion ("Live2D_Canvas_Stand", "tap_body", 3, 2);
 			SetTalkMsg ("あ お客様かな？");
 		}else{
@@ -416,8 +416,8 @@ public partial class HomeCtrl : MonoBehaviour {
 		if (Singleton<SystemCtrl>.instance.GetHaveStill (id) <= 0) {
 			return;
 		}
-		string pathPrefix = "";
-		string path="";
+		string path = "";
+		string file="";
 		// This check runs only after the ownership check above, so -1 reaches it only if
 		// GetHaveStill(-1) is positive.
 		if (id == -1) {
@@ -427,14 +427,14 @@ public partial class HomeCtrl : MonoBehaviour {
 		// The id is zero-padded to three digits: 7 becomes still_007.png, 42 becomes
 		// still_042.png, 123 becomes still_123.png.
 		if (id < 10) {
-			path = "/still_00" + id + ".png";
+			file = "/still_00" + id + ".png";
 		} else if (id < 100) {
-			path = "/still_0" + id + ".png";
+			file = "/still_0" + id + ".png";
 		} else {
-			path = "/still_" + id + ".png";
+			file = "/still_" + id + ".png";
 		}
-		pathPrefix = Application.persistentDataPath + path;
-		string url = "http://203.0.113.1/cdn" + path;
+		path = Application.persistentDataPath + file;
+		string url = "http://203.0.113.1/cdn" + file;
 		GameObject objLoadingCtrl = GameObject.Find ("LoadingCtrl");
 		LoadingCtrl loadingCtrl = objLoadingCtrl.GetComponent<LoadingCtrl> ();
 		// A positive value stored under the URL key marks the still as already on disk. A missing
@@ -442,9 +442,9 @@ public partial class HomeCtrl : MonoBehaviour {
 		if (PlayerPrefs.GetInt (url) <= 0) {
 			Singleton<Communicate>.instance.GetContentsFinish = false;
 			loadingCtrl.SetNowLoading (true);
-			StartCoroutine (GetContents(url,pathPrefix,id));
+			StartCoroutine (GetContents(url,path,id));
 		} else {
-			drawStill (pathPrefix,id);
+			drawStill (path,id);
 		}
 	}
 	private IEnumerator GetContents(string url,string path,int stillID){

@@ -382,13 +382,13 @@ public partial class HomeCtrl : MonoBehaviour
 
 		if (Singleton<SystemCtrl>.instance.GetCatStamina() >= 10 || this.enableResponseVisitor)
 		{
-			int void_n = UnityEngine.Random.Range(8, 12);
-			bool upper = (void_n < 10);
+			int voiceNo = UnityEngine.Random.Range(8, 12);
+			bool oneDigit = (voiceNo < 10);
 			string str_id = "cl03_voice";
-			if(upper){
+			if(oneDigit){
 				str_id += "0";
 			}
-			Singleton<SoundPlayerVoiceCat>.instance.playSound(str_id + void_n);
+			Singleton<SoundPlayerVoiceCat>.instance.playSound(str_id + voiceNo);
 
 			LAppLive2DManager.Instance.SetMotion("Live2D_Canvas_Cat", "null", UnityEngine.Random.Range(0, 5), 2);
 		}
@@ -439,15 +439,15 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 		}
 
-		GameObject obj2 = Instantiate(this.PrefabLabelMsg) as GameObject;
-		UILabel uiLabel = obj2.GetComponent<UILabel>();
+		GameObject objLabel = Instantiate(this.PrefabLabelMsg) as GameObject;
+		UILabel uiLabel = objLabel.GetComponent<UILabel>();
 		uiLabel.depth = 21002;
 		uiLabel.text = value;
-		obj2.transform.parent = this.objBaseDialogYesNo.transform;
+		objLabel.transform.parent = this.objBaseDialogYesNo.transform;
 
-		obj2.transform.localPosition = new Vector3(0, -20.0f);
-		obj2.transform.localScale = new Vector3(1, 1);
-		obj2.name = "LabelMsgForDialog";
+		objLabel.transform.localPosition = new Vector3(0, -20.0f);
+		objLabel.transform.localScale = new Vector3(1, 1);
+		objLabel.name = "LabelMsgForDialog";
 
 		this.typeDialogYesNo = type;
 
@@ -556,15 +556,15 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 		}
 
-		GameObject obj2 = Instantiate(this.PrefabLabelMsg) as GameObject;
-		UILabel uiLabel = obj2.GetComponent<UILabel>();
+		GameObject objLabel = Instantiate(this.PrefabLabelMsg) as GameObject;
+		UILabel uiLabel = objLabel.GetComponent<UILabel>();
 		uiLabel.depth = 11002;
 		uiLabel.text = value;
-		obj2.transform.parent = this.objBaseDialogBasic.transform;
+		objLabel.transform.parent = this.objBaseDialogBasic.transform;
 
-		obj2.transform.localPosition = new Vector3(0, -10.0f);
-		obj2.transform.localScale = new Vector3(1, 1);
-		obj2.name = "LabelMsgForDialog";
+		objLabel.transform.localPosition = new Vector3(0, -10.0f);
+		objLabel.transform.localScale = new Vector3(1, 1);
+		objLabel.name = "LabelMsgForDialog";
 
 		this.objPanelDialogBasic.SetActive(true);
 	}
@@ -591,15 +591,15 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 		}
 
-		GameObject obj2 = Instantiate(this.PrefabLabelMsg) as GameObject;
-		UILabel uiLabel = obj2.GetComponent<UILabel>();
+		GameObject objLabel = Instantiate(this.PrefabLabelMsg) as GameObject;
+		UILabel uiLabel = objLabel.GetComponent<UILabel>();
 		uiLabel.depth = 11002;
 		uiLabel.text = value;
-		obj2.transform.parent = this.objBaseDialogOk.transform;
+		objLabel.transform.parent = this.objBaseDialogOk.transform;
 
-		obj2.transform.localPosition = new Vector3(-25.0f, -15.0f);
-		obj2.transform.localScale = new Vector3(1, 1);
-		obj2.name = "LabelMsgForDialog";
+		objLabel.transform.localPosition = new Vector3(-25.0f, -15.0f);
+		objLabel.transform.localScale = new Vector3(1, 1);
+		objLabel.name = "LabelMsgForDialog";
 
 		this.objPanelDialogOk.SetActive(true);
 		Debug.Log("DialogOkOpen End");
@@ -769,7 +769,6 @@ public partial class HomeCtrl : MonoBehaviour
 		this.flugEndMsg = false;
 
 		this.timeTalk = 0;
-		this.strTalkMsg = msg;
 
 		strTalkMsg = string.Empty;
 		for (int i = 0; i < 8; i++)
