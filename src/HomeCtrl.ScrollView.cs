@@ -56,28 +56,28 @@ public partial class HomeCtrl : MonoBehaviour
                 // The 15 slots show one filled star per unit of the placed furniture's power sum
                 // and empty stars for the rest, so a sum of 7 gives 7 filled and 8 empty.
                 for(int i=0; i<15; i++){
-                        GameObject stone = null;
+                        GameObject star = null;
                         if(Singleton<SystemCtrl>.instance.GetPutItemPowerSum() >= i+1)
                         {
-                                stone = Instantiate(PrefabItemStar) as GameObject;
+                                star = Instantiate(PrefabItemStar) as GameObject;
                         }else{
-                                stone = Instantiate(PrefabItemStarEmpty) as GameObject;
+                                star = Instantiate(PrefabItemStarEmpty) as GameObject;
                         }
 
-                        UISprite sprite = stone.GetComponent<UISprite>();
+                        UISprite sprite = star.GetComponent<UISprite>();
                         sprite.depth = 10004;
 
-                        stone.transform.parent = objFurniturePowerSum.transform;
+                        star.transform.parent = objFurniturePowerSum.transform;
                         sprite.width = uiSprite.width * 5 / 100;
                         sprite.height = uiSprite.height * 55 / 100;
                         // Integer maths truncates width/19 before it is multiplied. With a width
                         // of 950 the step is 50 and the start is -289, so the stars run from -289
                         // to 411.
-                        stone.transform.localPosition = new Vector3((float)(uiSprite.width / 19 * i - uiSprite.width * 39 / 128), 0);
-                        stone.transform.localScale = new Vector3(1f, 1f);
+                        star.transform.localPosition = new Vector3(uiSprite.width / 19 * i - uiSprite.width * 39 / 128, 0);
+                        star.transform.localScale = new Vector3(1f, 1f);
                         // itemCount is still 0 here, so these are named itemStarFP0_0 to
                         // itemStarFP0_14.
-                        stone.name = "itemStarFP" + itemCount + "_" + i;
+                        star.name = "itemStarFP" + itemCount + "_" + i;
                 }
         }else{
                 objFurniturePowerSum.SetActive(false);
@@ -553,26 +553,26 @@ public partial class HomeCtrl : MonoBehaviour
                         UILabel uiLabel = objLabel.GetComponent<UILabel>();
                         // Stars are drawn only for a furniture id. The value stays 0 for treats,
                         // album and costume entries, and in the shop it is set only for furniture.
-                        int powerOfLabel = 0;
+                        int starFurnitureID = 0;
                     switch (type)
                     {
                         case 4:
                             switch (selectPoint)
                             {
                                 case 0:
-                                    powerOfLabel = sortedFurnitureTable[itemCount];
+                                    starFurnitureID = sortedFurnitureTable[itemCount];
                                     uiLabel.text = furniture[sortedFurnitureTable[itemCount]].name; break;
                                 case 1:
-                                    powerOfLabel = sortedFurnitureWall[itemCount];
+                                    starFurnitureID = sortedFurnitureWall[itemCount];
                                     uiLabel.text = furniture[sortedFurnitureWall[itemCount]].name; break;
                                 case 2:
-                                    powerOfLabel = sortedFurnitureFloor[itemCount];
+                                    starFurnitureID = sortedFurnitureFloor[itemCount];
                                     uiLabel.text = furniture[sortedFurnitureFloor[itemCount]].name; break;
                                 case 3:
-                                    powerOfLabel = sortedFurnitureCounter[itemCount];
+                                    starFurnitureID = sortedFurnitureCounter[itemCount];
                                     uiLabel.text = furniture[sortedFurnitureCounter[itemCount]].name; break;
                                 case 4:
-                                    powerOfLabel = sortedFurnitureObje[itemCount];
+                                    starFurnitureID = sortedFurnitureObje[itemCount];
                                     uiLabel.text = furniture[sortedFurnitureObje[itemCount]].name; break;
                             }
                             break;
@@ -645,9 +645,9 @@ public partial class HomeCtrl : MonoBehaviour
                                 }
                                 break;
                             case 2:
-                                GameObject objMade = (GameObject)Instantiate(PrefabItemLabel);
-                                drag = objMade.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
-                                uiLabel = objMade.GetComponent<UILabel>();
+                                GameObject objShopName = (GameObject)Instantiate(PrefabItemLabel);
+                                drag = objShopName.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
+                                uiLabel = objShopName.GetComponent<UILabel>();
                                 if (sortedShopItem[itemCount] < 10000)
                                 {
                                     uiLabel.text = visitItem[sortedShopItem[itemCount]].name;
@@ -655,19 +655,19 @@ public partial class HomeCtrl : MonoBehaviour
                                 else
                                 {
                                     uiLabel.text = furniture[sortedShopItem[itemCount] - 10000].name;
-                                    powerOfLabel = sortedShopItem[itemCount] % 10000;
+                                    starFurnitureID = sortedShopItem[itemCount] % 10000;
                                 }
                             uiLabel.depth = 10003;
-                                objMade.transform.parent = item.transform;
+                                objShopName.transform.parent = item.transform;
                                 uiLabel.width = baseSpriteItem.width * 90 / 100;
                                 uiLabel.height = baseSpriteItem.height * 14 / 100;
-                            objMade.transform.localPosition = new Vector3(0, -baseSpriteItem.height * 8 / 100);
-                                objMade.transform.localScale = new Vector3(1f, 1f);
-                                objMade.name = "itemName" + itemCount;
+                            objShopName.transform.localPosition = new Vector3(0, -baseSpriteItem.height * 8 / 100);
+                                objShopName.transform.localScale = new Vector3(1f, 1f);
+                                objShopName.name = "itemName" + itemCount;
 
-                                GameObject objMade2 = (GameObject)Instantiate(PrefabItemLabel);
-                                drag = objMade2.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
-                                uiLabel = objMade2.GetComponent<UILabel>();
+                                GameObject objShopCategory = (GameObject)Instantiate(PrefabItemLabel);
+                                drag = objShopCategory.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
+                                uiLabel = objShopCategory.GetComponent<UILabel>();
                                 if (sortedShopItem[itemCount] < 10000)
                                 {
                                     uiLabel.text = "【おもてなし】";
@@ -697,33 +697,33 @@ public partial class HomeCtrl : MonoBehaviour
                                 }
                             uiLabel.depth = 10003;
                                 uiLabel.spacingX = -10;
-                                objMade2.transform.parent = item.transform;
+                                objShopCategory.transform.parent = item.transform;
                                 uiLabel.width = baseSpriteItem.width * 90 / 100;
                                 uiLabel.height = baseSpriteItem.height * 12 / 100;
-                            objMade2.transform.localPosition = new Vector3(0, -baseSpriteItem.height * 20 / 100);
-                                objMade2.transform.localScale = new Vector3(1f, 1f);
-                                objMade2.name = "itemCategory" + itemCount;
+                            objShopCategory.transform.localPosition = new Vector3(0, -baseSpriteItem.height * 20 / 100);
+                                objShopCategory.transform.localScale = new Vector3(1f, 1f);
+                                objShopCategory.name = "itemCategory" + itemCount;
                                 break;
                             case 1:
-                                GameObject objMake = (GameObject)Instantiate(PrefabItemLabel);
-                                drag = objMake.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
-                                uiLabel = objMake.GetComponent<UILabel>();
+                                GameObject objSupplyItemName = (GameObject)Instantiate(PrefabItemLabel);
+                                drag = objSupplyItemName.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
+                                uiLabel = objSupplyItemName.GetComponent<UILabel>();
                                 uiLabel.text = visitItem[sortedVisitItem[itemCount]].name;
                             uiLabel.depth = 10003;
-                                objMake.transform.parent = item.transform;
+                                objSupplyItemName.transform.parent = item.transform;
                                 uiLabel.width = baseSpriteItem.width * 90 / 100;
                                 uiLabel.height = baseSpriteItem.height * 12 / 100;
-                            objMake.transform.localPosition = new Vector3(0, -baseSpriteItem.height * 20 / 100);
-                                objMake.transform.localScale = new Vector3(1f, 1f);
-                                objMake.name = "itemName" + itemCount;
+                            objSupplyItemName.transform.localPosition = new Vector3(0, -baseSpriteItem.height * 20 / 100);
+                                objSupplyItemName.transform.localScale = new Vector3(1f, 1f);
+                                objSupplyItemName.name = "itemName" + itemCount;
                                 break;
                         }
 
                     // Id 0 never gets stars. Each unit of power adds one star stacked upward. With
                     // an entry height of 400 the stars sit at 32, 76 and 120 for power 3.
-                    if (powerOfLabel >= 1)
+                    if (starFurnitureID >= 1)
                         {
-                            for (int k = 0; k < furniture[powerOfLabel].power; k++)
+                            for (int k = 0; k < furniture[starFurnitureID].power; k++)
                             {
                                 GameObject objStar = (GameObject)Instantiate(PrefabItemStar);
                                 drag = objStar.GetComponent<UIDragScrollView>(); drag.scrollView = objScrollView.GetComponent<UIScrollView>();
