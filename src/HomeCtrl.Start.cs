@@ -150,10 +150,10 @@ public partial class HomeCtrl : MonoBehaviour {
             else if (go.name == "Talk")                     { objTalk = go;}
 		}
 
-        var announceComponents = GameObject.Find("Announce");
+        var objAnnounce = GameObject.Find("Announce");
         GameObject.Find("LabelMenu").GetComponent<UILabel>().text = "MENU";
-		var o = GameObject.Find("WebViewAmoad");
-		webViewAmoad = o.GetComponent<WebViewAmoad> ();
+		var objWebViewAmoad = GameObject.Find("WebViewAmoad");
+		webViewAmoad = objWebViewAmoad.GetComponent<WebViewAmoad> ();
         spriteRendererStand = GameObject.Find("StandResponse").GetComponent<SpriteRenderer>();
         spriteRendererChair = GameObject.Find("Chair").GetComponent<SpriteRenderer>();
         spriteRendererLure = GameObject.Find("Lure").GetComponent<SpriteRenderer>();
@@ -202,7 +202,7 @@ public partial class HomeCtrl : MonoBehaviour {
         spriteRendererVisitor = GameObject.Find("Customer1").GetComponent<SpriteRenderer>();
         checkVisitorClean();
         
-        var o1 = GameObject.Find("Customer1");
+        var objCustomer1 = GameObject.Find("Customer1");
         objGoodsTable = GameObject.Find("Goods_Table");
 		objGoodsWall = GameObject.Find("Goods_Wall");
 		objGoodsFloor = GameObject.Find("Goods_Floor");
@@ -212,23 +212,22 @@ public partial class HomeCtrl : MonoBehaviour {
         StringSplitOptions stringSplitOptions = StringSplitOptions.RemoveEmptyEntries;
         var strArray = new string[2]{ "\n", "\r" };
         var strArrayComma = new string[1]{ "," };
-        var s = DataVisitor.text;
-        var s2 = s.Split(strArray, stringSplitOptions);
+        var lines = DataVisitor.text.Split(strArray, stringSplitOptions);
         Debug.Log("HomeCtrl p20");
-        if (s2.Length >= 2)
+        if (lines.Length >= 2)
         {
-            visitor = new Visitor[s2.Length];
-            for (int i = 0; i < s2.Length; i++)
+            visitor = new Visitor[lines.Length];
+            for (int i = 0; i < lines.Length; i++)
             {
                 if (i <= 0)
                 {
                     continue;
                 }
                 visitor[i - 1] = new Visitor();
-                string[] st = (s2[i]).Split(strArrayComma, stringSplitOptions);
+                string[] columns = lines[i].Split(strArrayComma, stringSplitOptions);
 
-                visitor[i - 1].name = st[0].ToString();
-                visitor[i - 1].frequency = int.Parse(st[1]);
+                visitor[i - 1].name = columns[0];
+                visitor[i - 1].frequency = int.Parse(columns[1]);
                 switch(visitor[i - 1].frequency)
                 {
                     case 0:
@@ -258,56 +257,54 @@ public partial class HomeCtrl : MonoBehaviour {
                     default:
                         break;
                 }
-                visitor[i - 1].pt = int.Parse(st[2]);
-                visitor[i - 1].visitorItem = int.Parse(st[3]);
+                visitor[i - 1].pt = int.Parse(columns[2]);
+                visitor[i - 1].visitorItem = int.Parse(columns[3]);
                 int num = 4;
                 for (int j = 0; j < 8; j++)
                 {
-                    visitor[i - 1].stillID[j] = int.Parse(st[num]); num++;
-                    visitor[i - 1].stillCondition[j] = int.Parse(st[num]); num++;
+                    visitor[i - 1].stillID[j] = int.Parse(columns[num]); num++;
+                    visitor[i - 1].stillCondition[j] = int.Parse(columns[num]); num++;
                 }
             }
         }
 
-        s = DataStand.text;
-        s2 = s.Split(strArray, stringSplitOptions);
-        stand = new Stand[s2.Length];
-        for (int i = 0; i < s2.Length; i++)
+        lines = DataStand.text.Split(strArray, stringSplitOptions);
+        stand = new Stand[lines.Length];
+        for (int i = 0; i < lines.Length; i++)
         {
             if (i <= 0)
             {
                 continue;
             }
             stand[i - 1] = new Stand();
-            string[] st = (s2[i]).Split(strArrayComma, stringSplitOptions);
-            stand[i - 1].name = st[0];
-            stand[i - 1].path = st[1];
+            string[] columns = lines[i].Split(strArrayComma, stringSplitOptions);
+            stand[i - 1].name = columns[0];
+            stand[i - 1].path = columns[1];
         }
 
-        s = DataFurniture.text;
-        s2 = s.Split(strArray, stringSplitOptions);
+        lines = DataFurniture.text.Split(strArray, stringSplitOptions);
         int[] cateTable = new int[5];
         for(int i = 0; i < 5; i++)
         {
             cateTable[i] = 0;
         }
-        if (s2.Length >= 2)
+        if (lines.Length >= 2)
         {
-            furniture = new Furniture[s2.Length];
-            for (int i = 0; i < s2.Length; i++)
+            furniture = new Furniture[lines.Length];
+            for (int i = 0; i < lines.Length; i++)
             {
                 if (i <= 0)
                 {
                     continue;
                 }
                 furniture[i - 1] = new Furniture();
-                string[] st = (s2[i]).Split(strArrayComma, stringSplitOptions);
-                furniture[i - 1].sortNo = int.Parse(st[0]);
-                furniture[i - 1].name = st[1].ToString();
-                furniture[i - 1].text = st[2].ToString();
-                furniture[i - 1].power = int.Parse(st[3]);
-                furniture[i - 1].point = int.Parse(st[4]);
-                furniture[i - 1].price = int.Parse(st[5]);
+                string[] columns = lines[i].Split(strArrayComma, stringSplitOptions);
+                furniture[i - 1].sortNo = int.Parse(columns[0]);
+                furniture[i - 1].name = columns[1];
+                furniture[i - 1].text = columns[2];
+                furniture[i - 1].power = int.Parse(columns[3]);
+                furniture[i - 1].point = int.Parse(columns[4]);
+                furniture[i - 1].price = int.Parse(columns[5]);
                 if(furniture[i - 1].point >= 0 && furniture[i - 1].point < 5)
                 {
                     cateTable[furniture[i - 1].point]++;
@@ -315,7 +312,7 @@ public partial class HomeCtrl : MonoBehaviour {
                 int num = 6;
                 for (int j = 0; j < 2; j++)
                 {
-                    furniture[i - 1].comment[j] = st[num].ToString(); num++;
+                    furniture[i - 1].comment[j] = columns[num]; num++;
                 }
             }
             sortedFurnitureTable = new int[cateTable[0]];
@@ -326,42 +323,41 @@ public partial class HomeCtrl : MonoBehaviour {
             sortFurniture(true);
         }
 
-        s = DataVisitItem.text;
-        s2 = s.Split(strArray, stringSplitOptions);
-        if (s2.Length >= 2)
+        lines = DataVisitItem.text.Split(strArray, stringSplitOptions);
+        if (lines.Length >= 2)
         {
-            visitItem = new VisitItem[s2.Length];
-            for (int i = 0; i < s2.Length; i++)
+            visitItem = new VisitItem[lines.Length];
+            for (int i = 0; i < lines.Length; i++)
             {
                 if (i <= 0)
                 {
                     continue;
                 }
                 visitItem[i - 1] = new VisitItem();
-                string[] st = (s2[i]).Split(strArrayComma, stringSplitOptions);
-                visitItem[i - 1].sortNo = int.Parse(st[0]);
-                visitItem[i - 1].name = st[1].ToString();
-                visitItem[i - 1].durationCount = int.Parse(st[2]);
-                visitItem[i - 1].specialTarget = int.Parse(st[3]);
-                visitItem[i - 1].specialValue = int.Parse(st[4]);
-                visitItem[i - 1].power = int.Parse(st[5]);
-                visitItem[i - 1].price = int.Parse(st[6]);
-                visitItem[i - 1].notForSale = int.Parse(st[7]);
+                string[] columns = lines[i].Split(strArrayComma, stringSplitOptions);
+                visitItem[i - 1].sortNo = int.Parse(columns[0]);
+                visitItem[i - 1].name = columns[1];
+                visitItem[i - 1].durationCount = int.Parse(columns[2]);
+                visitItem[i - 1].specialTarget = int.Parse(columns[3]);
+                visitItem[i - 1].specialValue = int.Parse(columns[4]);
+                visitItem[i - 1].power = int.Parse(columns[5]);
+                visitItem[i - 1].price = int.Parse(columns[6]);
+                visitItem[i - 1].notForSale = int.Parse(columns[7]);
                 for (int j = 0; j < 2; j++)
                 {
-                    visitItem[i - 1].comment[j] = st[8 + j].ToString();
+                    visitItem[i - 1].comment[j] = columns[8 + j];
                 }
             }
 
-            sortedVisitItem = new int[s2.Length - 1];
-            for (int i = 0; i < s2.Length - 1; i++)
+            sortedVisitItem = new int[lines.Length - 1];
+            for (int i = 0; i < lines.Length - 1; i++)
             {
                 sortedVisitItem[i] = i;
             }
             for (int j = 0; j < 1024; j++)
             {
                 bool flag = false;
-                for (int i = 1; i < s2.Length - 1; i++)
+                for (int i = 1; i < lines.Length - 1; i++)
                 {
                     if (visitItem[sortedVisitItem[i - 1]].sortNo > visitItem[sortedVisitItem[i]].sortNo)
                     {
@@ -376,7 +372,7 @@ public partial class HomeCtrl : MonoBehaviour {
             for (int j = 0; j < 1024; j++)
             {
                 bool flag = false;
-                for (int i = 1; i < s2.Length - 1; i++)
+                for (int i = 1; i < lines.Length - 1; i++)
                 {
                     if (visitItem[sortedVisitItem[i - 1]].name == "-" && visitItem[sortedVisitItem[i]].name != "-")
                     {
@@ -391,12 +387,11 @@ public partial class HomeCtrl : MonoBehaviour {
             }
         }
 
-        s = DataAlbum.text;
-        s2 = s.Split(strArray, stringSplitOptions);
-        if (s2.Length >= 2)
+        lines = DataAlbum.text.Split(strArray, stringSplitOptions);
+        if (lines.Length >= 2)
         {
-            album = new Album[s2.Length];
-            for (int i = 0; i < s2.Length; i++)
+            album = new Album[lines.Length];
+            for (int i = 0; i < lines.Length; i++)
             {
                 if (i <= 0)
                 {
@@ -404,8 +399,8 @@ public partial class HomeCtrl : MonoBehaviour {
                 }
 
                 album[i - 1] = new Album();
-                string[] st = (s2[i]).Split(strArrayComma, stringSplitOptions);
-                album[i - 1].name = st[0].ToString();
+                string[] columns = lines[i].Split(strArrayComma, stringSplitOptions);
+                album[i - 1].name = columns[0];
             }
         }
 
@@ -520,7 +515,7 @@ public partial class HomeCtrl : MonoBehaviour {
         disableStand = false;
         
         Debug.Log("HomeCtrl p30");
-        var gameObj = (GameObject)Instantiate(PrefabItemLabel);
+        Instantiate(PrefabItemLabel);
         uiScrollView = objScrollView.GetComponent<UIScrollView>();
         uiPanel = objScrollView.GetComponent<UIPanel>();
         uiSpriteTalk = objTalk.GetComponent<UISprite>();
@@ -564,7 +559,7 @@ public partial class HomeCtrl : MonoBehaviour {
             Singleton<SystemCtrl>.instance.SetPutItemPower(i, furniture[Singleton<SystemCtrl>.instance.GetPutItem(i)].power);
         }
 
-        spriteRendererVisitor = o1.GetComponent<SpriteRenderer>();
+        spriteRendererVisitor = objCustomer1.GetComponent<SpriteRenderer>();
         if (Singleton<SystemCtrl>.instance.GetVisiter() < 0 || Singleton<SystemCtrl>.instance.GetVisiter() >= 26)
         {
             spriteRendererVisitor.sprite = VisitorSprite[0];
@@ -584,13 +579,12 @@ public partial class HomeCtrl : MonoBehaviour {
 
         waitTimeVisitor = Singleton<SystemCtrl>.instance.GetWaitTimeVisitor();
         
-        var o2 = GameObject.Find("Main Camera");
-        worldCamera = o2.GetComponent<Camera>();
-        var camera = o2.GetComponent<Camera>();
-        camera.orthographicSize = (331 - 100 * ((float)Screen.width/(float)Screen.height)) / 18;
+        var objMainCamera = GameObject.Find("Main Camera");
+        worldCamera = objMainCamera.GetComponent<Camera>();
+        worldCamera.orthographicSize = (331 - 100 * ((float)Screen.width/Screen.height)) / 18;
         
         announceIndex = 0;
-        uiLabelAnnounce = announceComponents.GetComponent<UILabel>();
+        uiLabelAnnounce = objAnnounce.GetComponent<UILabel>();
         uiLabelAnnounce.text = "ARIAカンパニーへようこそ！";
         initAnnounceX = uiLabelAnnounce.transform.localPosition.x;
 
@@ -604,17 +598,11 @@ public partial class HomeCtrl : MonoBehaviour {
         
         Debug.Log("HomeCtrl p70");
 		
-		int num3 = 0;
-        num3 = Singleton<SystemCtrl>.instance.GetPutItem(0);
-        spriteRendererFurnitureTable.sprite = PutItemSprite[num3];
-        num3 = Singleton<SystemCtrl>.instance.GetPutItem(1);
-        spriteRendererFurnitureWall.sprite = PutItemSprite[num3];
-        num3 = Singleton<SystemCtrl>.instance.GetPutItem(4);
-        spriteRendererFurnitureObje.sprite = PutItemSprite[num3];
-        num3 = Singleton<SystemCtrl>.instance.GetPutItem(3);
-        spriteRendererFurnitureCounter.sprite = PutItemSprite[num3];
-        num3 = Singleton<SystemCtrl>.instance.GetPutItem(2);
-        spriteRendererFurnitureFloor.sprite = PutItemSprite[num3];
+        spriteRendererFurnitureTable.sprite = PutItemSprite[Singleton<SystemCtrl>.instance.GetPutItem(0)];
+        spriteRendererFurnitureWall.sprite = PutItemSprite[Singleton<SystemCtrl>.instance.GetPutItem(1)];
+        spriteRendererFurnitureObje.sprite = PutItemSprite[Singleton<SystemCtrl>.instance.GetPutItem(4)];
+        spriteRendererFurnitureCounter.sprite = PutItemSprite[Singleton<SystemCtrl>.instance.GetPutItem(3)];
+        spriteRendererFurnitureFloor.sprite = PutItemSprite[Singleton<SystemCtrl>.instance.GetPutItem(2)];
 
         timeZoneMars = 0; timeZoneMarsBgm = 0;
         setTimeZone();
