@@ -199,8 +199,7 @@ public partial class HomeCtrl : MonoBehaviour
             objPanelManualOption != null &&
             objPanelManual.activeInHierarchy && objPanelManualOption.activeInHierarchy
         ) {
-            var screenPos = objScrollViewManual.transform.localPosition;
-            float scrolled = screenPos.x;
+            float scrolled = objScrollViewManual.transform.localPosition.x;
 
             int nextPage = -1;
             for (int i = 0; i < 7; i++)
@@ -625,7 +624,7 @@ public partial class HomeCtrl : MonoBehaviour
                 var currentScale = objTelephoneMark.transform.localScale;
                 float newval = currentScale.x + add;
                 objTelephoneMark.transform.localScale = new Vector2(newval, newval);
-                if(newval >= waitTalkAfter)
+                if(newval >= 2.5f)
                 {
                     telephoneTweenDir = -1;
                 }
@@ -879,7 +878,7 @@ public partial class HomeCtrl : MonoBehaviour
             if(imgItemId <= 0)
                 spriteRendererLure.sprite = PutVisitItemSprite[0];
             else
-                spriteRendererLure.sprite = PutVisitItemSprite[(int)imgItemId];
+                spriteRendererLure.sprite = PutVisitItemSprite[imgItemId];
         }
     }
 
