@@ -69,17 +69,17 @@ public class SoundPlayerBgm {
 			return false;
 		}
 		
-		AudioClipInfo audioClp = audioClips[soundName];
-		if(audioClp.clip == null) {
-			audioClp.clip = (AudioClip)Resources.Load(audioClp.resourceName);
+		AudioClipInfo info = audioClips[soundName];
+		if(info.clip == null) {
+			info.clip = (AudioClip)Resources.Load(info.resourceName);
 		}
 
 		checkInit();
 
 		// サウンドの種類を設定
 		audioSrc.loop = true;
-		audioSrc.clip = audioClp.clip;
-		this.audioClp = audioClp.clip;
+		audioSrc.clip = info.clip;
+		this.audioClp = info.clip;
 		audioSrc.Play();
 		
 		return true;
@@ -92,16 +92,16 @@ public class SoundPlayerBgm {
 			return false;
 		}
 		
-		AudioClipInfo audioClp = audioClips[seName];
+		AudioClipInfo info = audioClips[seName];
 		
-		if(audioClp.clip == null) {
-			audioClp.clip = (AudioClip)Resources.Load(audioClp.resourceName);
+		if(info.clip == null) {
+			info.clip = (AudioClip)Resources.Load(info.resourceName);
 		}
 
 		checkInit();
 
-		audioSource.PlayOneShot(audioClp.clip);
-		this.audioClp = audioClp.clip;
+		audioSource.PlayOneShot(info.clip);
+		this.audioClp = info.clip;
 
 		return true;
 	}

@@ -54,7 +54,7 @@ public class SoundPlayerVoiceCat
 		audioSrc.GetOutputData(samples,0);
 		foreach ( float sample in samples )
 			sum += Mathf.Abs(sample);
-		return sum/(float)256;		
+		return sum/256;		
 	}
 
 	/// <summary>

@@ -66,7 +66,7 @@ public class SoundPlayerVoiceStand
 		audioSrc.GetOutputData(samples,0);
 		foreach ( float sample in samples )
 			sum += Mathf.Abs(sample);
-		return sum/(float)256;		
+		return sum/256;		
 	}
 
 	public void stopSound()
