@@ -30,7 +30,6 @@ using UnityEngine;
 			moving = false;
 			movingStartPos = new Vector2 (0, 0);
 			movingStart = false;
-			GameObject obj = GameObject.Find("InputManager");
 		}
 
 		public Vector2 GetLocalPosition()

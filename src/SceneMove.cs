@@ -33,8 +33,7 @@ public class SceneMove : MonoBehaviour {
 
 		Debug.Log("PressStart");
 
-		string url = String.Empty;
-		url = "http://203.0.113.1/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
+		string url = "http://203.0.113.1/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
 
 		bool sound = false;
 

@@ -276,10 +276,8 @@ public class SystemCtrl : Singleton<SystemCtrl>
 
     public void PlayMovie()
     {
-        string path = string.Empty;
-        string fileName = string.Empty;
-        fileName = Communicate.instance.GetMovieFileName();
-        path = Application.persistentDataPath + "/" + fileName;
+        string fileName = Communicate.instance.GetMovieFileName();
+        string path = Application.persistentDataPath + "/" + fileName;
         Handheld.PlayFullScreenMovie(path,Color.black ,FullScreenMovieControlMode.Full);
     }
 

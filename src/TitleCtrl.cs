@@ -123,12 +123,10 @@ public class TitleCtrl : MonoBehaviour
         GameObject objLoadingCtrl = GameObject.Find("LoadingCtrl");
         LoadingCtrl loadingCtrl = objLoadingCtrl.GetComponent<LoadingCtrl>();
         loadingCtrl.SetNowLoading(true);
-        var path = string.Empty;
         var file = string.Empty;
 
-        var url = string.Empty;
-        url = "http://203.0.113.10/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
-        var getMovie = base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
+        var url = "http://203.0.113.10/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
+        var getMovie = StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
         yield return getMovie;
 
         var stillCnt = 40;
@@ -148,11 +146,9 @@ public class TitleCtrl : MonoBehaviour
                 file = "/still_" + i + ".png";
             }
 
-            path = Application.persistentDataPath + file;
-
             url = "http://203.0.113.10/cdn" + file;
             var getContents =
-                                base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
+                                StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
             yield return getContents;
         }
 
